@@ -1,12 +1,13 @@
 // A stand-in for the ZaldeLix host API (namespace EvnoTec.ZaldeLix.Windows): not the host, only
 // the members that the plug-in and its example call. A palette set is shown in a plain WPF
-// window titled with its name; docking is recorded but not done.
+// window titled with its name, its visual placed in the window's client area; docking is recorded
+// but not done.
 namespace EvnoTec.ZaldeLix.Windows
 {
     using System;
     using System.Windows;
+    using System.Windows.Controls;
     using System.Windows.Interop;
-    using System.Windows.Media;
     using EvnoTec.ZaldeLix.Runtime;
 
     [Flags]
@@ -53,12 +54,14 @@ namespace EvnoTec.ZaldeLix.Windows
     public class PaletteSet : DisposableWrapper
     {
         private readonly Window mWindow;
+        // A canvas never asks for more room than it is given, so its size is the client area's.
+        private readonly Canvas mClientArea = new Canvas();
         private bool mVisible;
 
         public PaletteSet(string name, string cmd, Guid toolId)
         {
-            mWindow = new Window { Title = name, Width = 300, Height = 600 };
-            mWindow.SizeChanged += (sender, e) => SizeChanged?.Invoke(this, new PaletteSetSizeEventArgs());
+            mWindow = new Window { Title = name, Width = 300, Height = 600, Content = mClientArea };
+            mClientArea.SizeChanged += (sender, e) => SizeChanged?.Invoke(this, new PaletteSetSizeEventArgs());
         }
 
         public event EventHandler<PaletteSetStateEventArgs> StateChanged;
@@ -85,7 +88,7 @@ namespace EvnoTec.ZaldeLix.Windows
 
         public System.Drawing.Size PaletteSize
         {
-            get { return new System.Drawing.Size((int)mWindow.ActualWidth, (int)mWindow.ActualHeight); }
+            get { return new System.Drawing.Size((int)mClientArea.ActualWidth, (int)mClientArea.ActualHeight); }
         }
 
         public IntPtr Handle
@@ -118,9 +121,9 @@ namespace EvnoTec.ZaldeLix.Windows
             }
         }
 
-        public void AddVisual(string name, Visual control, bool resizeContentToPaletteSize)
+        public void AddVisual(string name, UIElement control, bool resizeContentToPaletteSize)
         {
-            mWindow.Content = control;
+            mClientArea.Children.Add(control);
         }
     }
 }

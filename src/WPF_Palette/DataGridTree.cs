@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using EvnoTec.ZaldeLix.DatabaseServices;
-using EvnoTec.ZaldeLix.Geometry;
 using EvnoTec.ZaldeLix.Runtime;
 
 namespace WPF_Palette

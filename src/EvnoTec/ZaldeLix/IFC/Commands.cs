@@ -6,9 +6,7 @@ using System.Media;
 
 
 
-using EvnoTec.ZaldeLix.Colors;
 using EvnoTec.ZaldeLix.Runtime;
-using EvnoTec.ZaldeLix.EditorInput;
 using EvnoTec.ZaldeLix.DatabaseServices;
 using EvnoTec.ZaldeLix.ApplicationServices.Core;
 
