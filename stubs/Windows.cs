@@ -13,7 +13,6 @@ namespace EvnoTec.ZaldeLix.Windows
     [Flags]
     public enum DockSides
     {
-        None = 0,
         Left = 1,
         Right = 2,
         Top = 4,
