@@ -181,6 +181,7 @@ namespace WPF_Palette
                 if (temp.Name == person.Name)
                 {
                     DataSource.Remove(temp);
+                    i--;
                 }
             }
         }

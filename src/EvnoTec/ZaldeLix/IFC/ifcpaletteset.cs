@@ -80,7 +80,7 @@ namespace EvnoTec.ZaldeLix.IFC
                     }
 
                     //解决IFC面板dock时，当IFC面板获取焦点后，获取不到文本框的bug
-                    IKeyboardInputSink source = (HwndSource)PresentationSource.FromVisual(CurIFCControl);
+                    IKeyboardInputSink source = CurIFCControl == null ? null : (HwndSource)PresentationSource.FromVisual(CurIFCControl);
                     if (source != null && source.HasFocusWithin())
                     {
                         if (Keyboard.FocusedElement is TextBoxBase)
@@ -176,7 +176,7 @@ namespace EvnoTec.ZaldeLix.IFC
                 {
                     //移除document对应的structure和ifc control
 
-                    RemoveIFCControl(CurDoc);
+                    RemoveIFCControl(e.Document);
 
                     //关闭一个无数据的文档新建一个无数据的文档,绘图区域变为多文档的主页
                     if (1 == DocCount)
@@ -276,7 +276,7 @@ namespace EvnoTec.ZaldeLix.IFC
 
             internal void RemoveIFCControl(Document document)
             {
-                if (null != (DisposableWrapper)document)//activeDoc已经销毁，有另外一个无数据文档被激活
+                if (null != (DisposableWrapper)document)//a disposed document reads as null
                 {
                     if (mIFCPalette != null)
                     {
