@@ -56,9 +56,9 @@ namespace EvnoTec.ZaldeLix.IFC
             {
                 get
                 {
-                    // The cast routes the null test through DisposableWrapper's operators, so a
-                    // disposed document also yields no control.
-                    if (null != (DisposableWrapper)mCurIFCCtrlDoc)
+                    // The null test goes through DisposableWrapper's operators, so a disposed
+                    // document also yields no control.
+                    if (null != mCurIFCCtrlDoc)
                     {
                         if (mDocIFCCtrlPairs != null && mDocIFCCtrlPairs.ContainsKey(mCurIFCCtrlDoc))
                         {
@@ -166,13 +166,13 @@ namespace EvnoTec.ZaldeLix.IFC
             private void IFCServicesDocumentToBeDestroyed(object sender, DocumentCollectionEventArgs e)
             {
                 // Without a document being shown there is no tree to discard.
-                if ((DisposableWrapper)e.Document == (DisposableWrapper)null || (DisposableWrapper)mCurIFCCtrlDoc == (DisposableWrapper)null)
+                if (e.Document == null || mCurIFCCtrlDoc == null)
                 {
                     return;
                 }
 
                 //可能是对应documet的ifc control
-                if ((DisposableWrapper)e.Document == (DisposableWrapper)mCurIFCCtrlDoc)
+                if (e.Document == mCurIFCCtrlDoc)
                 {
                     //移除document对应的structure和ifc control
 
@@ -239,7 +239,7 @@ namespace EvnoTec.ZaldeLix.IFC
             internal void SwitchIFCControl()
             {
                 var document = Application.DocumentManager?.MdiActiveDocument;
-                if (null != (DisposableWrapper)document)
+                if (null != document)
                 {
                     if (mIFCPalette != null)
                     {
@@ -252,7 +252,7 @@ namespace EvnoTec.ZaldeLix.IFC
                         }
                         // Re-attaching the same control is skipped so its expansion and selection
                         // state survive repeated activation.
-                        if ((DisposableWrapper)mCurIFCCtrlDoc != (DisposableWrapper)document)
+                        if (mCurIFCCtrlDoc != document)
                         {
                             //切换IFCControl
                             mIFCPalette.SwitchChildControl(mDocIFCCtrlPairs[document]);
@@ -267,7 +267,7 @@ namespace EvnoTec.ZaldeLix.IFC
 
             internal void CreateIFCControl(Document document)
             {
-                if (null != (DisposableWrapper)document)
+                if (null != document)
                 {
                     var ifcControl = new IFCControl(document);
                     mDocIFCCtrlPairs.Add(document, ifcControl);
@@ -276,7 +276,7 @@ namespace EvnoTec.ZaldeLix.IFC
 
             internal void RemoveIFCControl(Document document)
             {
-                if (null != (DisposableWrapper)document)//a disposed document reads as null
+                if (null != document)//a disposed document reads as null
                 {
                     if (mIFCPalette != null)
                     {

@@ -20,7 +20,7 @@ namespace EvnoTec.ZaldeLix.IFC
         {
             // Only the first call creates and initialises the set; later calls return the same
             // instance, so events are subscribed once.
-            if (null == (DisposableWrapper)mIFCPaletteSet)
+            if (null == mIFCPaletteSet)
             {
                 mIFCPaletteSet = new IFCPaletteSet(LocalResources.GetString("IDS_IFC_TITLE"));
                 mIFCPaletteSet.Initialize();
@@ -40,7 +40,7 @@ namespace EvnoTec.ZaldeLix.IFC
 
         public static IntPtr GetIFCPaletteSetWnd()
         {
-            if (null != (DisposableWrapper)mIFCPaletteSet)
+            if (null != mIFCPaletteSet)
             {
                 return mIFCPaletteSet.Handle;
             }
