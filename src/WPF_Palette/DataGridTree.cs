@@ -57,15 +57,15 @@ namespace WPF_Palette
                     DBDictionary extensionDic = (DBDictionary)extDictObj.GetObject(OpenMode.ForRead);
                     foreach (DBDictionaryEntry entry in extensionDic)
                     {
-                        IfcDataGridSource _palette = new IfcDataGridSource(entry.Key, null, null);
+                        IfcDataGridSource group = new IfcDataGridSource(entry.Key, null, null);
                         // An entry that is not an Xrecord throws on this cast and ends the read
                         // the same way.
-                        Xrecord pX = (Xrecord)tr.GetObject(entry.Value, OpenMode.ForRead);
-                        if (pX != null)
+                        Xrecord xrecord = (Xrecord)tr.GetObject(entry.Value, OpenMode.ForRead);
+                        if (xrecord != null)
                         {
-                            ResultBuffer rb = pX.Data;
+                            ResultBuffer rb = xrecord.Data;
                             TypedValue[] valueArray = rb.AsArray();
-                            var temparr = new[] { "", "", "" };
+                            var fields = new[] { "", "", "" };
                             // Values come in triples of name, value and unit, and each third value
                             // completes one row. Seven values give two rows, and the last value is
                             // dropped.
@@ -75,33 +75,33 @@ namespace WPF_Palette
                                 {
                                     // A non-string value throws here. The catch then ends the
                                     // whole read, and groups already added stay.
-                                    temparr[0] = (string)valueArray[i].Value;
+                                    fields[0] = (string)valueArray[i].Value;
                                 }
                                 else if ((i + 1) % 3 == 2)
                                 {
-                                    temparr[1] = (string)valueArray[i].Value;
+                                    fields[1] = (string)valueArray[i].Value;
                                 }
                                 else
                                 {
-                                    temparr[2] = (string)valueArray[i].Value;
-                                    IfcDataGridSource palette = new IfcDataGridSource(temparr[0], temparr[1],
-                                        temparr[2]);
-                                    palette.MarginLeft = 20;
-                                    palette.IsVisible = Visibility.Collapsed;
-                                    _palette.Subordinates.Add(palette);
+                                    fields[2] = (string)valueArray[i].Value;
+                                    IfcDataGridSource row = new IfcDataGridSource(fields[0], fields[1],
+                                        fields[2]);
+                                    row.MarginLeft = 20;
+                                    row.IsVisible = Visibility.Collapsed;
+                                    group.Subordinates.Add(row);
 
-                                    _palette.Bold = "Bold";
+                                    group.Bold = "Bold";
 
                                 }
 
                                 // Set only inside the loop, so an empty Xrecord keeps Order 0 and
                                 // sorts first.
-                                _palette.Order = pX.Handle.Value;
+                                group.Order = xrecord.Handle.Value;
                             }
 
 
                             // The group is added even when it has no complete row.
-                            RowSource.Add(_palette);
+                            RowSource.Add(group);
                         }
                     }
                 }
@@ -113,7 +113,7 @@ namespace WPF_Palette
         }
 
         /// <summary>
-        /// RowSource and DataSource keep earlier rows until ClearDate runs. Call it before loading
+        /// RowSource and DataSource keep earlier rows until ClearData runs. Call it before loading
         /// another object, or earlier groups are added again.
         /// </summary>
         public ObservableCollection<IfcDataGridSource> getDataSources(ObjectId id)
@@ -123,70 +123,70 @@ namespace WPF_Palette
             {                
                 // Sorts groups by their Xrecord handle value.
                 RowSource = new ObservableCollection<IfcDataGridSource>(RowSource.OrderBy(item => item._Order));
-                foreach (var _palette in RowSource)
+                foreach (var group in RowSource)
                 {
-                    _palette.PropertyChanged += p_PropertyChanged;
-                    DataSource.Add(_palette);
+                    group.PropertyChanged += Row_PropertyChanged;
+                    DataSource.Add(group);
                 }
             }
             return DataSource;
         }
 
-        private void p_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void Row_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var temp = sender as IfcDataGridSource;
-            if (temp == null)
+            var row = sender as IfcDataGridSource;
+            if (row == null)
                 return;
-            if (temp.IsChecked)
+            if (row.IsChecked)
             {
                 // If the group is not in DataSource, IndexOf gives -1 and its rows are inserted at
                 // the top.
-                var indexVal = DataSource.IndexOf(temp) + 1;
-                for (var i = 0; i < temp.Subordinates.Count; i++)
+                var indexVal = DataSource.IndexOf(row) + 1;
+                for (var i = 0; i < row.Subordinates.Count; i++)
                 {
-                    var person = temp.Subordinates[i];
-                    person.PropertyChanged += p_PropertyChanged;
+                    var subordinate = row.Subordinates[i];
+                    subordinate.PropertyChanged += Row_PropertyChanged;
                     // Resetting the child raises this handler for it, which collapses its own
                     // subordinates before it is shown.
-                    person.IsChecked = false;
-                    DataSource.Insert(indexVal++, person);
+                    subordinate.IsChecked = false;
+                    DataSource.Insert(indexVal++, subordinate);
                 }
             }
             else
             {
-                if (!temp.IsChecked)
+                if (!row.IsChecked)
                 {
-                    for (var i = 0; i < temp.Subordinates.Count; i++)
+                    for (var i = 0; i < row.Subordinates.Count; i++)
                     {
-                        var person = temp.Subordinates[i];
-                        RemoveNode(person);
+                        var subordinate = row.Subordinates[i];
+                        RemoveNode(subordinate);
                     }
                 }
             }
         }
 
-        private void RemoveNode(IfcDataGridSource person)
+        private void RemoveNode(IfcDataGridSource node)
         {
-            for (var i = 0; i < person.Subordinates.Count; i++)
+            for (var i = 0; i < node.Subordinates.Count; i++)
             {
-                var temp = person.Subordinates[i];
-                RemoveNode(temp);
+                var subordinate = node.Subordinates[i];
+                RemoveNode(subordinate);
             }
 
             for (var i = 0; i < DataSource.Count; i++)
             {
-                var temp = DataSource[i];
+                var row = DataSource[i];
                 // Matches by Name, so every displayed row with that name is removed, not only this
                 // instance. Its subordinates are removed first.
-                if (temp.Name == person.Name)
+                if (row.Name == node.Name)
                 {
-                    DataSource.Remove(temp);
+                    DataSource.Remove(row);
                     i--;
                 }
             }
         }
 
-        public void ClearDate()
+        public void ClearData()
         {
             if (RowSource != null && RowSource.Count > 0)
             {

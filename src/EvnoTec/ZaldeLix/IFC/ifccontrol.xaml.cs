@@ -105,7 +105,7 @@ namespace EvnoTec.ZaldeLix.IFC
         private void ShowProperties()
         {
             // getDataSources adds to the rows already shown, so they are cleared first.
-            mDataGridTree.ClearDate();
+            mDataGridTree.ClearData();
             PropertyGrid.ItemsSource = mDataGridTree.getDataSources(mShownId);
         }
 
@@ -118,7 +118,7 @@ namespace EvnoTec.ZaldeLix.IFC
         {
             StructureTree.Items.Clear();
             mShownId = ObjectId.Null;
-            mDataGridTree.ClearDate();
+            mDataGridTree.ClearData();
         }
     }
 }
